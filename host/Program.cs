@@ -30,7 +30,7 @@ public static class Program {
 		int frames = 1;
 		try {
 			switch (words.FirstOrDefault()) {
-			case "wait": frames = Math.Max(1, (int)(Number(1) / Time.deltaTime)); break;
+			case "wait": frames = Math.Max(1, (int)Math.Round(Number(1) / Time.deltaTime)); break;
 			case "click": Engine.click = new Vector2(Number(1), Number(2)); break;
 			case "type": Engine.typed = string.Join(' ', words.Skip(1)); break;
 			case "touch":

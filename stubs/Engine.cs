@@ -14,8 +14,8 @@ namespace UnityEngine {
 		// (top-left origin) and text typed into the field that has the keyboard.
 		public static Vector2[] fingers = [];
 		public static KeyCode? key;
-		public static Vector2? click { set => GUI.click = value; }
-		public static string typed { set => GUI.typed = value; }
+		public static Vector2? click;
+		public static string typed;
 
 		internal static readonly HashSet<Object> kept = new();
 		internal static readonly List<Routine> routines = new();
@@ -39,8 +39,8 @@ namespace UnityEngine {
 			quit = false;
 			fingers = held = [];
 			key = null;
-			GUI.click = null;
-			GUI.typed = null;
+			click = null;
+			typed = null;
 			GUI.keyboard = null;
 			PlayerPrefs.file = prefsFile;
 			PlayerPrefs.Load();
@@ -66,8 +66,8 @@ namespace UnityEngine {
 				GUI.drawn.Clear();
 				foreach (var script in scripts)
 					script.Send("OnGUI");
-				GUI.click = null;
-				GUI.typed = null;
+				click = null;
+				typed = null;
 			}
 			held = fingers;
 			key = null;

@@ -124,8 +124,6 @@ namespace UnityEngine {
 
 		public static GUISkin skin;
 		public static readonly List<Control> drawn = new();
-		internal static Vector2? click;
-		internal static string typed;
 		internal static Rect? keyboard;
 		static Vector2 origin;
 
@@ -137,9 +135,9 @@ namespace UnityEngine {
 		}
 
 		static bool Clicked(Rect rect) {
-			if (click is not Vector2 point || !rect.Contains(point))
+			if (Engine.click is not Vector2 point || !rect.Contains(point))
 				return false;
-			click = null;
+			Engine.click = null;
 			return true;
 		}
 
@@ -151,9 +149,9 @@ namespace UnityEngine {
 		// A click gives the field the keyboard; text typed while it has it replaces its content.
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) {
 			var rect = Place(position);
-			if (typed != null && keyboard == rect) {
-				text = typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
-				typed = null;
+			if (Engine.typed != null && keyboard == rect) {
+				text = Engine.typed.Length > maxLength ? Engine.typed.Substring(0, maxLength) : Engine.typed;
+				Engine.typed = null;
 			}
 			if (Clicked(Draw("TextField", text, rect)))
 				keyboard = rect;
