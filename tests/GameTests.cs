@@ -46,17 +46,15 @@ public class GameTests {
 		Do("wait 4.1");
 	}
 
-	static void Round(string winner) {
-		WalkIn();
-		Touch(winner);
-		Do("wait 2.1");
-		Do("release");
-	}
-
+	// Plays rounds won by the left player until "Again" shows, and counts them.
 	static int PlayUntilAgain() {
 		int rounds = 0;
-		for (; rounds < 10 && !Drawn("Again"); rounds++)
-			Round("LeftButton");
+		for (; rounds < 10 && !Drawn("Again"); rounds++) {
+			WalkIn();
+			Touch("LeftButton");
+			Do("wait 2.1");
+			Do("release");
+		}
 		return rounds;
 	}
 
