@@ -97,7 +97,7 @@ public class MainScript : MonoBehaviour {
 	private bool gameCompleted;
 	private bool isTapped;
 	private bool rematch;
-	private int temp;
+	private int selectedMatches;
 	
 	// Use this for initialization
 	void Start () {
@@ -508,7 +508,7 @@ public class MainScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Same as Reset, plus clearing the scores. noOfMatches is decremented like in Reset but then
-	/// restored from temp at the end, so a rematch replays the full selected length.
+	/// restored from selectedMatches at the end, so a rematch replays the full selected length.
 	/// </summary>
 	void ResetAll () {
 		
@@ -549,7 +549,7 @@ public class MainScript : MonoBehaviour {
 		leftWon = 0;
 		gameCompleted = false;
 		isTapped = false;
-		noOfMatches = temp;
+		noOfMatches = selectedMatches;
 	}
 	
 	void OnGUI() {
@@ -601,21 +601,21 @@ public class MainScript : MonoBehaviour {
 			if(GUI.Button(btn_ONE, "Quick Match")) {
 				noOfMatches = 0;
 				matchSelected = true;
-				// temp holds the chosen length so ResetAll can restore it for a rematch. Every
+				// selectedMatches holds the chosen length so ResetAll can restore it for a rematch. Every
 				// match button must set it.
-				temp = noOfMatches;
+				selectedMatches = noOfMatches;
 			}
 			
 			if(GUI.Button(btn_TWO, "3 Match")) {
 				noOfMatches = 2;
 				matchSelected = true;
-				temp = noOfMatches;
+				selectedMatches = noOfMatches;
 			}
 			
 			if(GUI.Button(btn_THREE, "5 Match")) {
 				noOfMatches = 4;
 				matchSelected = true;
-				temp = noOfMatches;
+				selectedMatches = noOfMatches;
 			}
 			
 			if(GUI.Button(btn_FOUR, "Custom Match")) {
@@ -636,37 +636,37 @@ public class MainScript : MonoBehaviour {
 		if(GUI.Button(new Rect(window.x * 0.1f, window.x * 0.2f, window.x*0.5f, window.x*0.2f), "7-Match")) {
 			noOfMatches = 6;
 			matchSelected = true;
-			temp = noOfMatches;
+			selectedMatches = noOfMatches;
 		}
 		
 		if(GUI.Button(new Rect(window.x*0.65f,  window.x*0.2f, window.x*0.5f, window.x*0.2f), "9-Match")) {
 			noOfMatches = 8;
 			matchSelected = true;
-			temp = noOfMatches;
+			selectedMatches = noOfMatches;
 		}
 		
 		if(GUI.Button(new Rect(window.x*1.2f,  window.x*0.2f, window.x*0.5f, window.x*0.2f), "11-Match")) {
 			noOfMatches = 10;
 			matchSelected = true;
-			temp = noOfMatches;
+			selectedMatches = noOfMatches;
 		}
 		
 		if(GUI.Button(new Rect(window.x*0.1f, window.x*0.45f, window.x*0.5f, window.x*0.2f), "13-Match")) {
 			noOfMatches = 12;
 			matchSelected = true;
-			temp = noOfMatches;
+			selectedMatches = noOfMatches;
 		}
 		
 		if(GUI.Button(new Rect(window.x*0.65f, window.x*0.45f, window.x*0.5f, window.x*0.2f), "15-Match")) {
 			noOfMatches = 14;
 			matchSelected = true;
-			temp = noOfMatches;
+			selectedMatches = noOfMatches;
 		}
 		
 		if(GUI.Button(new Rect(window.x*1.2f, window.x*0.45f, window.x*0.5f, window.x*0.2f), "17-Match")) {
 			noOfMatches = 16;
 			matchSelected = true;
-			temp = noOfMatches;
+			selectedMatches = noOfMatches;
 		}
 		
 		if(GUI.Button(new Rect(window.x*0.65f, window.x*0.7f, window.x*0.5f, window.x*0.2f), "BACK")) {
