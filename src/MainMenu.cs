@@ -14,10 +14,10 @@ public class MainMenu : MonoBehaviour {
 		Rect musicLbl;
 		Rect sfxLbl;
 		
-		Rect newBckBtn;
+		Rect howToPlayBackBtn;
 		
-		float tempX;
-		float tempY;
+		float halfWidth;
+		float quarterHeight;
 		
 		bool isAudioBtnSelected;
 		bool howtoPlaySelected;
@@ -49,25 +49,25 @@ public class MainMenu : MonoBehaviour {
 		guiStyle.fontSize = Screen.width/25;
 		
 		// Integer division happens before the float assignment, so odd widths lose half a pixel.
-		tempX = Screen.width/2;
-		tempY = Screen.height/4;
+		halfWidth = Screen.width/2;
+		quarterHeight = Screen.height/4;
 
-		// Positions are fractions of the screen: with a 1280x720 screen, tempX is 640 and tempY is
-		// 180, so this button sits at x 960, y 135, size 213x90.
-		startGameBtn = new Rect(6f * tempX / 4, 3 * tempY / 4, tempX / 3, tempY / 2);
-		howToPlayBtn = new Rect(6f * tempX / 4, 5 * tempY / 4, tempX / 3, tempY / 2);
-		audioBtn = new Rect(6f * tempX / 4, 7 * tempY / 4, tempX / 3, tempY / 2);
-		morebtn = new Rect(6f * tempX / 4, 9 * tempY / 4, tempX / 3, tempY / 2);
-		exitBtn = new Rect(6f * tempX / 4, 11 * tempY / 4, tempX / 3, tempY / 2);
+		// Positions are fractions of the screen: with a 1280x720 screen, halfWidth is 640 and
+		// quarterHeight is 180, so this button sits at x 960, y 135, size 213x90.
+		startGameBtn = new Rect(6f * halfWidth / 4, 3 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		howToPlayBtn = new Rect(6f * halfWidth / 4, 5 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		audioBtn = new Rect(6f * halfWidth / 4, 7 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		morebtn = new Rect(6f * halfWidth / 4, 9 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		exitBtn = new Rect(6f * halfWidth / 4, 11 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
 			
-		musicBtn = new Rect(6f * tempX / 4, 6 * tempY / 4, tempX / 3, tempY / 2);
-		sfxBtn = new Rect(6f * tempX / 4, 9 * tempY / 4, tempX / 3, tempY / 2);
-		backBtn = new Rect(6f * tempX / 4, 12 * tempY / 4, tempX / 3, tempY / 2);
+		musicBtn = new Rect(6f * halfWidth / 4, 6 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		sfxBtn = new Rect(6f * halfWidth / 4, 9 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		backBtn = new Rect(6f * halfWidth / 4, 12 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
 		
-		newBckBtn =new Rect(6.5f * tempX / 4, 12 * tempY / 4, tempX / 3, tempY / 2);
+		howToPlayBackBtn =new Rect(6.5f * halfWidth / 4, 12 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
         
-		musicLbl = new Rect(5f * tempX / 4, 6 * tempY / 4, tempX / 3, tempY / 2);
-		sfxLbl = new Rect(5f * tempX / 4, 9 * tempY / 4, tempX / 3, tempY / 2);
+		musicLbl = new Rect(5f * halfWidth / 4, 6 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
+		sfxLbl = new Rect(5f * halfWidth / 4, 9 * quarterHeight / 4, halfWidth / 3, quarterHeight / 2);
 
 
 		// The button text names the action a press will take, so enabled audio shows "Off".
@@ -184,7 +184,7 @@ public class MainMenu : MonoBehaviour {
 			// The help screen reuses the background object and swaps its texture, and Back
 			// restores the menu texture.
 			background.guiTexture.texture = howTexture;
-			if(GUI.Button(newBckBtn, "Back", guiStyle))
+			if(GUI.Button(howToPlayBackBtn, "Back", guiStyle))
 			{
 					howtoPlaySelected = false;
 					background.guiTexture.texture = menuTexture;
