@@ -366,7 +366,7 @@ public class MainScript : MonoBehaviour {
 			}
 		}
 		
-		//BUTTON SELCTION
+		//BUTTON SELECTION
 		else if (buttonsActivated == true && gameOver == false && backBtnPressed == false) {
 			if (ButtonsTranslated == false) {
 				for (int i = 0; i < 2; i++) {
@@ -411,9 +411,9 @@ public class MainScript : MonoBehaviour {
 			
 			// All touches are checked, but gameOver stops a second hit from scoring in the same
 			// frame. Within one touch, the left button is tested first.
-			foreach (Touch touches in Input.touches) {
+			foreach (Touch touch in Input.touches) {
 				
-				TouchPosition = touches.position;
+				TouchPosition = touch.position;
 				
 				if (TouchPosition.x > LEFT_minX && TouchPosition.x < LEFT_maxX && TouchPosition.y > LEFT_minY && TouchPosition.y < LEFT_maxY && gameOver == false) {
 					
@@ -566,9 +566,9 @@ public class MainScript : MonoBehaviour {
 			Name2= PlayerPrefs.GetString("name_2");
 			// This is twice the label font size, divided by 50 with integer division. For example,
 			// a font size of 50 gives 2 px from the top.
-			int l = (guiSkin.label.fontSize + guiSkin.label.fontSize)/50;
-			GUI.Label (new Rect(screenWidth*0.1f, l, screenWidth, screenHeight), Name1 + ":" + leftWon.ToString ());
-			GUI.Label (new Rect(screenWidth/2 + screenWidth*0.25f, l, screenWidth, screenHeight), Name2 + ":" + rightWon.ToString ());
+			int scoreLabelY = (guiSkin.label.fontSize + guiSkin.label.fontSize)/50;
+			GUI.Label (new Rect(screenWidth*0.1f, scoreLabelY, screenWidth, screenHeight), Name1 + ":" + leftWon.ToString ());
+			GUI.Label (new Rect(screenWidth/2 + screenWidth*0.25f, scoreLabelY, screenWidth, screenHeight), Name2 + ":" + rightWon.ToString ());
 		}
 		
 		if (gameCompleted == true && isTapped == false && backBtnPressed == false) {
