@@ -601,8 +601,8 @@ public class MainScript : MonoBehaviour {
 			if(GUI.Button(btn_ONE, "Quick Match")) {
 				noOfMatches = 0;
 				matchSelected = true;
-				// selectedMatches holds the chosen length so ResetAll can restore it for a rematch. Every
-				// match button must set it.
+				// selectedMatches holds the chosen length so ResetAll can restore it for a rematch.
+				// Every match button must set it.
 				selectedMatches = noOfMatches;
 			}
 			
